@@ -1,0 +1,40 @@
+namespace Scheduling
+{
+	/// <summary>
+	/// How many time columns each day is divided into.
+	/// </summary>
+	public enum HourResolution
+	{
+		/// <summary>
+		/// One column for each day
+		/// </summary>
+		Days1,
+
+		/// <summary>
+		/// 2 columns for each day
+		/// </summary>
+		Hours12,
+
+		/// <summary>
+		/// 24 columns for each day
+		/// </summary>
+		Minutes60,
+
+		/// <summary>
+		/// 48 columns for each day
+		/// </summary>
+		Minutes30,
+
+		/// <summary>
+		/// 96 columns for each day
+		/// </summary>
+		Minutes15,
+
+		/// <summary>
+		/// Presumably 144, 240 and 288 columns per day.
+		/// </summary>
+		Minutes10,
+		Minutes6,
+		Minutes5,
+	}
+}
