@@ -92,7 +92,7 @@ namespace Scheduling
 			Brush Text = new SolidBrush(headerTimeLine._TextColor);
 			Pen borderPen = new Pen(headerTimeLine._BorderColor, 1);
 			DateTime startValue = headerTimeLine._Parent._StartValue;
-			double valuePerCell = headerTimeLine._Parent._ValuePerCell;
+			TimeSpan valuePerCell = headerTimeLine._Parent._ValuePerCell;
 
 			g.FillRectangle(gradientBrush, headerTimeLine.Bounds);
 			g.DrawRectangle(borderPen, headerTimeLine.Bounds);

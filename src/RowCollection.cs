@@ -46,13 +46,18 @@ namespace Scheduling
 			((System.Collections.ICollection)this).CopyTo(array, index);
 		}
 
-		/// <summary>
-		/// Adding a row attaches it to the control and gives it a side button. It also makes the
-		/// new row the selected row and recomputes the layout.
-		/// </summary>
 		public int Add(Controls.Row row)
 		{
-			int i = this.List.Add((object)row);
+			return this.List.Add((object)row);
+		}
+
+		/// <summary>
+		/// Adding or inserting a row attaches it to the control and gives it a side button. It
+		/// also makes the new row the selected row and recomputes the layout.
+		/// </summary>
+		protected override void OnInsertComplete(int index, object value)
+		{
+			Controls.Row row = (Controls.Row)value;
 			row._Parent = this._Parent;
 			row._MyButton = new Controls.SideButton(this._Parent);
 			row._MyButton._MyRow = row;
@@ -64,7 +69,6 @@ namespace Scheduling
 			this._Parent.ResetRowsTop();
 			this._Parent.SetRowsScrollPositionHor();
 			this._Parent.Invalidate(_Parent.DisplayRectangle);
-			return i;
 		}
 
 		/// <summary>

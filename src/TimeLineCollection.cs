@@ -26,12 +26,18 @@ namespace Scheduling
 		// methods
 		public void Insert(int index,TimeLine timeLine)
 		{
-			// Insert does not set the parent or bounds as Add does.
 			this.List.Insert(index,timeLine);
 		}
 		public int Add(TimeLine timeLine)
 		{
-			int r=this.List.Add(timeLine);
+			return this.List.Add(timeLine);
+		}
+		/// <summary>
+		/// Add and Insert both attach the bar to the control here
+		/// </summary>
+		protected override void OnInsertComplete(int index,object value)
+		{
+			TimeLine timeLine=(TimeLine)value;
 			// The parent must be set before CalculateBounds and the tooltip, which both depend on
 			// it.
 			timeLine._Parent=this._Parent;
@@ -45,7 +51,6 @@ namespace Scheduling
 			// A newly added bar always becomes the selected one.
 			this._Parent._TimeLines.SelectedTimeLine=timeLine;
 			this._Parent.Invalidate();
-			return r;
 		}
 
 		public int IndexOf(TimeLine timeLine)

@@ -109,6 +109,14 @@ namespace Scheduling.Controls
 			}
 		}
 		
+		public Row()
+		{
+			this._BackColor = Color.LemonChiffon;
+			this._BorderColor = Color.Khaki;
+			this._SelectionColor = SystemColors.Highlight;
+			this._Text = "";
+		}
+
 		public Row(string rowText) : this()
 		{	
 			this.Text = rowText;; 

@@ -374,6 +374,45 @@ namespace Scheduling.Controls
 			this._HeaderTimeLine.Bounds = r;
 		}
 
+		internal void CalculateScrollUnits()
+		{
+			// Cells per day for each HourResolution value, in the order of the enum.
+			int[] cellsPerDay = {1, 2, 24, 48, 96, 144, 240, 288};
+			this._ValuePerCell = TimeSpan.FromTicks(TimeSpan.TicksPerDay / cellsPerDay[(int)this._HourResolution]);
+			this._ScrollUnits = (int)((this._EndValue - this._StartValue).Ticks / this._ValuePerCell.Ticks);
+		}
+
+		internal void CalculateSplitterBounds()
+		{
+			// The splitter stands left of the rows and is as tall as all rows together.
+			this._SplitterBounds = new Rectangle(this.SplitterPosX, this._RowTopStart, this._SplitterWidth,
+				this._Rows.Count * this._RowHeight);
+		}
+
+		internal void CalculateSideButtonLayout()
+		{
+			// Each side button stands beside its row, stacked like the rows in ResetRowsTop.
+			int i = 0;
+			foreach(Row row in Rows)
+			{
+				row._MyButton._Bounds = new Rectangle(this._SideButtonRegion.X, i + this._RowTopStart,
+					this._SideButtonRegion.Width, this._RowHeight);
+				i += _RowHeight;
+			}
+		}
+
+		internal void SetRowsScrollPositionHor()
+		{
+			// The rows start where the header's cells start, which moves when the axis is scrolled.
+			foreach(Row row in Rows)
+				row._Bounds.X = this._HeaderTimeLine.Bounds.X + this._RowsLeftStart;
+		}
+
+		internal void ResetTimeLinesTop()
+		{
+			this.CalculateTimeLinesLayout();
+		}
+
 		internal void SetSelectedRow()
 		{
 			foreach(Row row in Rows)
@@ -506,6 +545,73 @@ namespace Scheduling.Controls
 			}			
 		}
 		
+		private void ScheduleBox_MouseMove(object sender, MouseEventArgs e)
+		{
+			// The splitter follows the pointer, and everything laid out from it follows the
+			// splitter, keeping both scroll positions.
+			if(_IsMovingSplitter)
+			{
+				this._RowsLeftStart += e.X - this._MouseLocX;
+				this.CalculateRowRegion();
+				this.CalculateSideButtonRegion();
+				this.CalculateSideButtonLayout();
+				this.CalculateRowLayout();
+				this.CaculateHeaderTimeLineLayout();
+				this.CalculateSplitterBounds();
+				this.CalculateHorScrollbar();
+				this.vScrollBar_Scroll(this.vScrollBar, new ScrollEventArgs(ScrollEventType.ThumbPosition, this.vScrollBar.Value));
+				this.hScrollBar_Scroll(this.hScrollBar, new ScrollEventArgs(ScrollEventType.ThumbPosition, this.hScrollBar.Value));
+			}
+			this._MouseLocX = e.X;
+			this._MouseLocY = e.Y;
+			if(_IsSelectingCells)
+				this.Invalidate();
+		}
+
+		private void ScheduleBox_MouseUp(object sender, MouseEventArgs e)
+		{
+			this._MouseUpLocX = e.X;
+			this._MouseUpLocY = e.Y;
+			_IsMovingSplitter = false;
+			if(_IsSelectingCells)
+			{
+				_IsSelectingCells = false;
+				// The same pixel-to-cell mapping as PaintSelection; the selection runs from the
+				// start of the left cell to the end of the right one.
+				int cellDownLocX = (this._MouseDownLocX - this._RowsLeftStart - this._HeaderTimeLine.Bounds.X) / this._CelWidth;
+				int cellUpLocX = (this._MouseUpLocX - this._RowsLeftStart - this._HeaderTimeLine.Bounds.X) / this._CelWidth;
+				this.OnTimeSelectionChanged(
+					this._StartValue.AddTicks(Math.Min(cellDownLocX, cellUpLocX) * this._ValuePerCell.Ticks),
+					this._StartValue.AddTicks((Math.Max(cellDownLocX, cellUpLocX) + 1) * this._ValuePerCell.Ticks));
+			}
+			this.Invalidate();
+		}
+
+		private void hScrollBar_Scroll(object sender, ScrollEventArgs e)
+		{
+			this._HeaderTimeLine.Bounds = new Rectangle(-e.NewValue, 0, this._HeaderTimeLine.Bounds.Width,
+				this._HeaderTimeLine.Bounds.Height);
+			this.SetRowsScrollPositionHor();
+			this.CalculateTimeLinesLayout();
+			this.SetVisibilityTimeLines();
+			this.Invalidate();
+		}
+
+		private void vScrollBar_Scroll(object sender, ScrollEventArgs e)
+		{
+			int i = 0;
+			foreach(Row row in Rows)
+			{
+				row._Bounds.Y = i + this._RowTopStart - e.NewValue;
+				row._MyButton._Bounds.Y = row._Bounds.Y;
+				i += _RowHeight;
+			}
+			this._SplitterBounds.Y = this._RowTopStart - e.NewValue;
+			this.CalculateTimeLinesLayout();
+			this.CheckAllVisibilities();
+			this.Invalidate();
+		}
+
 		internal void SetSelectedTimeLine()
 		{
 			foreach(TimeLine timeLine in _TimeLines)

@@ -111,9 +111,14 @@ namespace Scheduling.Controls
 				if (this._StartValue!=value)
 				{
 					this._StartValue=value;
-					// Only the old bounds are invalidated; bounds are not recalculated here, so
-					// the area at the new dates repaints only on a later full refresh.
-					if (this._Parent!=null)this._Parent.Invalidate(this._Bounds);
+					// The old bounds are repainted, then the bar is placed at its new dates.
+					if (this._Parent!=null)
+					{
+						this._Parent.Invalidate(this._Bounds);
+						this.CalculateBounds();
+						this.SetVisibility();
+						this._Parent.Invalidate(this._Bounds);
+					}
 				}
 			}
 		}
@@ -128,7 +133,13 @@ namespace Scheduling.Controls
 				if (this._EndValue!=value)
 				{
 					this._EndValue=value;
-					if (this._Parent!=null)this._Parent.Invalidate(this._Bounds);
+					if (this._Parent!=null)
+					{
+						this._Parent.Invalidate(this._Bounds);
+						this.CalculateBounds();
+						this.SetVisibility();
+						this._Parent.Invalidate(this._Bounds);
+					}
 				}
 			}
 		}
@@ -243,6 +254,17 @@ namespace Scheduling.Controls
 					if (this._Parent!=null)this._Parent.Invalidate(this._Bounds);
 				}
 			}
+		}
+		/// <summary>
+		/// Places the timeline on its parent row, from its StartValue to its EndValue on the axis
+		/// </summary>
+		internal void CalculateBounds()
+		{
+			if (this._Parent==null || this._ParentRow==null)return;
+			int axisLeft=this._Parent._HeaderTimeLine.Bounds.X+this._Parent._RowsLeftStart;
+			int left=axisLeft+(int)((this._StartValue-this._Parent._StartValue).Ticks*this._Parent._CelWidth/this._Parent._ValuePerCell.Ticks);
+			int right=axisLeft+(int)((this._EndValue-this._Parent._StartValue).Ticks*this._Parent._CelWidth/this._Parent._ValuePerCell.Ticks);
+			this._Bounds=new Rectangle(left,this._ParentRow._Bounds.Y+1,right-left,this._ParentRow._Bounds.Height-1);
 		}
 		/// <summary>
 		/// Sets the visibility of the timeline
