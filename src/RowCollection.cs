@@ -68,6 +68,8 @@ namespace Scheduling
 			this._Parent.CalculateHorScrollbar();
 			this._Parent.ResetRowsTop();
 			this._Parent.SetRowsScrollPositionHor();
+			// An inserted row moves the rows below it, and their bars with them.
+			this._Parent.CalculateTimeLinesLayout();
 			this._Parent.Invalidate(_Parent.DisplayRectangle);
 		}
 
