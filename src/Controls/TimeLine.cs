@@ -203,6 +203,8 @@ namespace Scheduling.Controls
 					this._ParentRow=value;
 					if (this._Parent!=null)
 					{
+						// The old bounds are repainted too, so the bar leaves its old row.
+						this._Parent.Invalidate(this._Bounds);
 						// Bounds must be recalculated before visibility is checked, because
 						// SetVisibility reads them.
 						this.CalculateBounds();
