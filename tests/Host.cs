@@ -78,4 +78,15 @@ namespace Scheduling.Tests
 				.Invoke(bar, new object[] { new ScrollEventArgs(ScrollEventType.ThumbPosition, value) });
 		}
 	}
+
+	/// <summary>Each test gets its own shown host, closed after it.</summary>
+	public abstract class HostedTests : IDisposable
+	{
+		protected Host host = new Host();
+
+		public void Dispose()
+		{
+			this.host.Dispose();
+		}
+	}
 }

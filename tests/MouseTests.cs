@@ -8,19 +8,13 @@ using Xunit;
 namespace Scheduling.Tests
 {
 	/// <summary>Jobs 4 and 5: cell selection and the events of the bars.</summary>
-	public class MouseTests : IDisposable
+	public class MouseTests : HostedTests
 	{
-		Host host = new Host();
 		SelectionEventArgs selection;
 
 		public MouseTests()
 		{
 			this.host.Box.TimeSelectionChanged += (sender, e) => this.selection = e;
-		}
-
-		public void Dispose()
-		{
-			this.host.Dispose();
 		}
 
 		[Fact]

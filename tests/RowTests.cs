@@ -6,15 +6,8 @@ using Xunit;
 namespace Scheduling.Tests
 {
 	/// <summary>Job 2: rows, their side buttons and the splitter.</summary>
-	public class RowTests : IDisposable
+	public class RowTests : HostedTests
 	{
-		Host host = new Host();
-
-		public void Dispose()
-		{
-			this.host.Dispose();
-		}
-
 		[Fact]
 		public void AddedRowsAreDrawnOneUnderAnotherWithSideButtonsAndSplitter()
 		{

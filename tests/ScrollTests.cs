@@ -7,15 +7,8 @@ using Xunit;
 namespace Scheduling.Tests
 {
 	/// <summary>Jobs 6 and 7: the scrollbars and the splitter.</summary>
-	public class ScrollTests : IDisposable
+	public class ScrollTests : HostedTests
 	{
-		Host host = new Host();
-
-		public void Dispose()
-		{
-			this.host.Dispose();
-		}
-
 		[Fact]
 		public void HorizontalScrollMovesHeaderRowsAndBarsAlongTheAxis()
 		{

@@ -6,15 +6,8 @@ using Xunit;
 namespace Scheduling.Tests
 {
 	/// <summary>Job 1: the time axis.</summary>
-	public class TimeAxisTests : IDisposable
+	public class TimeAxisTests : HostedTests
 	{
-		Host host = new Host();
-
-		public void Dispose()
-		{
-			this.host.Dispose();
-		}
-
 		static bool Has(Bitmap bitmap, int left, int top, Predicate<Color> match)
 		{
 			for(int x = left; x < left + 20; x++)

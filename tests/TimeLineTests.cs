@@ -6,15 +6,8 @@ using Xunit;
 namespace Scheduling.Tests
 {
 	/// <summary>Job 3: time bars on the rows.</summary>
-	public class TimeLineTests : IDisposable
+	public class TimeLineTests : HostedTests
 	{
-		Host host = new Host();
-
-		public void Dispose()
-		{
-			this.host.Dispose();
-		}
-
 		[Fact]
 		public void BarIsDrawnOnItsRowFromStartToEndInItsStyle()
 		{
