@@ -555,7 +555,6 @@ namespace Scheduling.Controls
 				this.CalculateRowRegion();
 				this.CalculateSideButtonRegion();
 				this.CalculateSideButtonLayout();
-				this.CalculateRowLayout();
 				this.CaculateHeaderTimeLineLayout();
 				this.CalculateSplitterBounds();
 				this.CalculateHorScrollbar();
