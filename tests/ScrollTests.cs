@@ -65,7 +65,7 @@ namespace Scheduling.Tests
 			Assert.Equal(175, box.SplitterPosX);
 			Assert.Equal(175, box._SplitterBounds.X);
 			Assert.Equal(175, row.MyButton.Bounds.Width);
-			Assert.Equal(182, row.Bounds.X);
+			Assert.Equal(new Rectangle(182, 50, 90 * 25, 20), row.Bounds);
 			Assert.Equal(182, box._RowRegion.X);
 			Assert.Equal(header + 50, box._HeaderTimeLine.Bounds.Width);
 			Assert.Equal(182 + 50, bar._Bounds.X);

@@ -558,8 +558,9 @@ namespace Scheduling.Controls
 				this.CaculateHeaderTimeLineLayout();
 				this.CalculateSplitterBounds();
 				this.CalculateHorScrollbar();
-				this.vScrollBar_Scroll(this.vScrollBar, new ScrollEventArgs(ScrollEventType.ThumbPosition, this.vScrollBar.Value));
-				this.hScrollBar_Scroll(this.hScrollBar, new ScrollEventArgs(ScrollEventType.ThumbPosition, this.hScrollBar.Value));
+				// A scrollbar with nothing to scroll has Maximum -1, which drags its Value to -1 too.
+				this.vScrollBar_Scroll(this.vScrollBar, new ScrollEventArgs(ScrollEventType.ThumbPosition, Math.Max(this.vScrollBar.Value, 0)));
+				this.hScrollBar_Scroll(this.hScrollBar, new ScrollEventArgs(ScrollEventType.ThumbPosition, Math.Max(this.hScrollBar.Value, 0)));
 			}
 			this._MouseLocX = e.X;
 			this._MouseLocY = e.Y;
