@@ -73,14 +73,20 @@ namespace Scheduling
 			this._Parent.Invalidate(_Parent.DisplayRectangle);
 		}
 
-		/// <summary>
-		/// Removing a row also removes every time bar on that row. They are gathered into a
-		/// separate list first so the TimeLines collection is not changed while it is being
-		/// enumerated.
-		/// </summary>
 		public void Remove(Controls.Row row)
 		{
 			this.List.Remove((object)row);
+		}	
+
+		/// <summary>
+		/// This runs for every removal, Remove and RemoveAt alike, so whichever way a row was
+		/// removed it is detached, every time bar on it is removed and the layout is recomputed.
+		/// The bars are gathered into a separate list first so the TimeLines collection is not
+		/// changed while it is being enumerated.
+		/// </summary>
+		protected override void OnRemoveComplete(int index, object value)
+		{
+			Controls.Row row = (Controls.Row)value;
 			row._Parent = null;
 			
 			TimeLineCollection removelist = new TimeLineCollection(_Parent);
@@ -91,15 +97,6 @@ namespace Scheduling
 				_Parent.TimeLines.Remove(timeLine);
 			
 			removelist = null;			
-		}	
-
-		/// <summary>
-		/// This runs for every removal, including RemoveAt, so the layout is recomputed whichever
-		/// way a row was removed.
-		/// </summary>
-		protected override void OnRemoveComplete(int index, object value)
-		{
-
 			this._Parent.CalculateVirScrollbar();
 			this._Parent.CalculateHorScrollbar();
 			this._Parent.ResetRowsTop();

@@ -54,7 +54,10 @@ namespace Scheduling.Tests
 			Assert.Equal(71, bar._Bounds.Y);
 			this.host.Paint().Dispose();
 
+			TimeLine gone = this.host.AddBar(zero, 5, 6);
 			box.Rows.RemoveAt(0);
+			Assert.False(box.TimeLines.Contains(gone));
+			Assert.Equal(Color.LemonChiffon.ToArgb(), this.host.Paint().GetPixel(this.host.CellX(11), 60).ToArgb());
 			Assert.Equal(50, one.Bounds.Y);
 			Assert.Equal(50, one.MyButton.Bounds.Y);
 			Assert.Equal(51, bar._Bounds.Y);
