@@ -87,6 +87,33 @@ namespace Scheduling.Tests
 		}
 
 		[Fact]
+		public void PressesOutsideTheRowRegionHitNoRowOrBarScrolledUnderThem()
+		{
+			ScheduleBox box = this.host.Box;
+			TimeLine bar = this.host.AddBar(this.host.AddRow("row"), 0, 2);
+			object clicked = null;
+			box.TimeLineClick += (sender, e) => clicked = sender;
+			this.host.Scroll(box.hScrollBar, 200);
+
+			// The row now starts under the side buttons and the bar ends there.
+			this.host.Mouse("OnMouseDown", MouseButtons.Left, box.SplitterPosX + 3, 60);
+			this.host.Mouse("OnMouseUp", MouseButtons.Left, box.SplitterPosX + 3, 60);
+			Assert.Null(this.selection);
+			this.host.Mouse("OnMouseDown", MouseButtons.Left, 20, 60);
+			Host.Raise(box, "OnClick", EventArgs.Empty);
+			Assert.Null(clicked);
+
+			while(box.Rows.Count * 20 <= box._RowRegion.Height + 60)
+				this.host.AddRow("row");
+			this.host.Scroll(box.vScrollBar, 60);
+			// The third row now lies under the header's day labels.
+			this.host.Mouse("OnMouseDown", MouseButtons.Left, this.host.CellX(3), 35);
+			this.host.Mouse("OnMouseMove", MouseButtons.Left, this.host.CellX(5), 35);
+			this.host.Mouse("OnMouseUp", MouseButtons.Left, this.host.CellX(5), 35);
+			Assert.Null(this.selection);
+		}
+
+		[Fact]
 		public void RightPressOnABarWithAMenuSelectsItAndShowsTheMenuUnderIt()
 		{
 			ScheduleBox box = this.host.Box;

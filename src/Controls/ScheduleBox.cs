@@ -417,7 +417,7 @@ namespace Scheduling.Controls
 		{
 			foreach(Row row in Rows)
 			{
-				if(row.Bounds.Contains(_MouseDownLocX, _MouseDownLocY))
+				if(Rectangle.Intersect(row.Bounds, this._RowRegion).Contains(_MouseDownLocX, _MouseDownLocY))
 				{
 					this._SelectedRow = row;
 					break;
@@ -486,7 +486,7 @@ namespace Scheduling.Controls
 		{
 			foreach(TimeLine timeLine in this._TimeLines)
 			{
-				Rectangle r = timeLine._Bounds;
+				Rectangle r = Rectangle.Intersect(timeLine._Bounds, this._RowRegion);
 				// The bounds grow by 2 px on each side, so a press just beside a time bar still
 				// counts as hitting it.
 				r.Inflate(2,2);
@@ -506,11 +506,12 @@ namespace Scheduling.Controls
 			this.SetSelectedRow();
 							
 			// A left press inside the selected row starts a cell selection. When overlapping is
-			// not allowed, a press on an existing time bar selects that bar instead.
+			// not allowed, a press on an existing time bar selects that bar instead. Rows and bars
+			// are hit only inside the row region, where they are drawn.
 			if(this._Rows.SelectedRow != null)
 			{
 				if(e.Button == MouseButtons.Left)
-					if(this._Rows.SelectedRow.Bounds.Contains(e.X, e.Y))
+					if(Rectangle.Intersect(this._Rows.SelectedRow.Bounds, this._RowRegion).Contains(e.X, e.Y))
 					{
 						_IsSelectingCells = true;								
 						if(_AllowOverlapping == false)
@@ -534,7 +535,7 @@ namespace Scheduling.Controls
 			{
 				foreach(TimeLine timeLine in this._TimeLines)
 				{
-					Rectangle r = timeLine._Bounds;
+					Rectangle r = Rectangle.Intersect(timeLine._Bounds, this._RowRegion);
 					if(r.Contains(e.X,e.Y) && null != timeLine._ContexMenu)
 					{
 						this._TimeLines.SelectedTimeLine = timeLine;
@@ -616,7 +617,7 @@ namespace Scheduling.Controls
 		{
 			foreach(TimeLine timeLine in _TimeLines)
 			{
-				Rectangle r = timeLine._Bounds;
+				Rectangle r = Rectangle.Intersect(timeLine._Bounds, this._RowRegion);
 				if(r.Contains(this._MouseDownLocX, this._MouseDownLocY))
 				{
 					this._TimeLines.SelectedTimeLine = timeLine;
@@ -827,7 +828,7 @@ namespace Scheduling.Controls
 		{
 			foreach(TimeLine timeLine in _TimeLines)
 			{
-				Rectangle r = timeLine._Bounds;
+				Rectangle r = Rectangle.Intersect(timeLine._Bounds, this._RowRegion);
 				if(r.Contains(this._MouseDownLocX, this._MouseDownLocY))
 				{
 					OnTimeLineClick(timeLine, new EventArgs());
@@ -845,7 +846,7 @@ namespace Scheduling.Controls
 		{
 			foreach(TimeLine timeLine in _TimeLines)
 			{
-				Rectangle r = timeLine._Bounds;
+				Rectangle r = Rectangle.Intersect(timeLine._Bounds, this._RowRegion);
 				if(r.Contains(this._MouseDownLocX, this._MouseDownLocY))
 				{
 					OnTimeLineDoubleClick(timeLine, new EventArgs());
