@@ -180,7 +180,7 @@ namespace Scheduling
 								int dayOfTheWeek = Convert.ToInt16(startValue.AddHours((count * 12)).DayOfWeek.ToString("d"));
 								if(dayOfTheWeek == 6 | dayOfTheWeek == 0)
 								{
-									g.DrawString(startValue.AddHours((count * 12)).ToString(shortFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, new SolidBrush(Color.Red), startxpos + 2, headerTimeLine._BottomTextPosY);
+									g.DrawString(startValue.AddHours((count * 12)).ToString(shortFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, Brushes.Red, startxpos + 2, headerTimeLine._BottomTextPosY);
 								}
 								else
 								{
@@ -416,6 +416,7 @@ namespace Scheduling
 
 			gradientBrush.Dispose();
 			borderPen.Dispose();
+			Text.Dispose();
 		}
 
 		/// <summary>
@@ -438,6 +439,7 @@ namespace Scheduling
 				g.DrawRectangle(borderPen, sideButton.Bounds);
 				borderPen.Dispose();
 				BackColor.Dispose();
+				ForeColor.Dispose();
 			}
 			else
 			{
@@ -454,6 +456,7 @@ namespace Scheduling
 					g.DrawRectangle(borderPen, sideButton.Bounds);
 					borderPen.Dispose();
 					BackColor.Dispose();
+					ForeColor.Dispose();
 				}
 			}
 		}
@@ -510,6 +513,7 @@ namespace Scheduling
 
 
 				gradientBrush.Dispose();
+				borderPen.Dispose();
 			}
 			// The text is drawn last so that it lies above the fill and the border in both paint
 			// styles.

@@ -66,6 +66,7 @@ namespace Scheduling
 			// The parent is cleared first so later property sets on the removed bar no longer
 			// repaint this control.
 			timeLine._Parent=null;
+			if (timeLine._ToolTip!=null)timeLine._ToolTip.Dispose();
 			this._Parent.Invalidate(this._Parent._RowRegion);
 			this.List.Remove(timeLine);
 			timeLine=null;
@@ -97,9 +98,11 @@ namespace Scheduling
 			foreach(TimeLine timeLine in this.List)
 			{
 				timeLine._Parent=null;
+				if (timeLine._ToolTip!=null)timeLine._ToolTip.Dispose();
 			}
 			base.OnClear ();
-			this._Parent.SetSelectedTimeLine();
+			// The list still holds the bars here, so no bar is left to select once it is emptied.
+			this.SelectedTimeLine=null;
 			this._Parent.Invalidate(this._Parent._RowRegion);
 		}
 	}

@@ -47,6 +47,15 @@ namespace Scheduling.Tests
 			Assert.False(first._Visible);
 			Assert.True(sixth._Visible);
 			Assert.Equal(Color.Teal.ToArgb(), this.host.Paint().GetPixel(bar._Bounds.X + 40, 108).ToArgb());
+
+			// A resize keeps both scroll positions on the header, rows, side buttons and bars.
+			this.host.Scroll(box.hScrollBar, 200);
+			this.host.Form.Width += 100;
+			Application.DoEvents();
+			Assert.Equal(-200, box._HeaderTimeLine.Bounds.X);
+			Assert.Equal(new Point(box._RowsLeftStart - 200, 90), sixth.Bounds.Location);
+			Assert.Equal(90, sixth.MyButton.Bounds.Y);
+			Assert.Equal(new Point(box._RowsLeftStart + 50 - 200, 91), bar._Bounds.Location);
 		}
 
 		[Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Windows.Forms;
 using Scheduling.Controls;
 using Xunit;
 
@@ -70,9 +71,12 @@ namespace Scheduling.Tests
 			Assert.Null(inserted._Parent);
 			Assert.Single(box.TimeLines);
 			Assert.Equal(Color.LemonChiffon.ToArgb(), this.host.Paint().GetPixel(inserted._Bounds.X + 20, 69).ToArgb());
+			this.host.Mouse("OnMouseDown", MouseButtons.Left, first._Bounds.X + 5, 60);
+			Assert.Same(first, box.TimeLines.SelectedTimeLine);
 			box.TimeLines.Clear();
 			Assert.Null(first._Parent);
 			Assert.Empty(box.TimeLines);
+			Assert.Null(box.TimeLines.SelectedTimeLine);
 		}
 
 		[Fact]

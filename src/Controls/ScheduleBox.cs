@@ -266,9 +266,9 @@ namespace Scheduling.Controls
 				vScrollBar.Enabled = true;				
 				vScrollBar.Maximum = scrollRange;
 				// LargeChange and SmallChange are set from the range. With 350 and a row height of
-				// 20, LargeChange is 350/20*2 = 34 and SmallChange is 350/20*4 = 68.
-				vScrollBar.LargeChange = scrollRange/this._RowHeight*2;
-				vScrollBar.SmallChange = vScrollBar.Maximum/this._RowHeight*4;
+				// 20, LargeChange is 350/20*4 = 68 and SmallChange is 350/20*2 = 34.
+				vScrollBar.LargeChange = scrollRange/this._RowHeight*4;
+				vScrollBar.SmallChange = vScrollBar.Maximum/this._RowHeight*2;
 				// A scrollbar only reaches Value = Maximum - LargeChange + 1. Adding LargeChange
 				// to Maximum lets the full range be scrolled.
 				vScrollBar.Maximum = vScrollBar.Maximum+vScrollBar.LargeChange;				
@@ -479,6 +479,10 @@ namespace Scheduling.Controls
 			this.CalculateVirScrollbar();
 			this.CheckAllVisibilities();
 			this.CalculateTimeLinesLayout();		
+			// CalculateRowLayout puts the rows back unscrolled, so both scroll positions are laid on
+			// again.
+			this.vScrollBar_Scroll(this.vScrollBar, new ScrollEventArgs(ScrollEventType.ThumbPosition, Math.Max(this.vScrollBar.Value, 0)));
+			this.hScrollBar_Scroll(this.hScrollBar, new ScrollEventArgs(ScrollEventType.ThumbPosition, Math.Max(this.hScrollBar.Value, 0)));
 			base.Invalidate(true);
 		}
 
