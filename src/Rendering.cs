@@ -17,7 +17,7 @@ namespace Scheduling
 	{
 		#region   - Private Variables    <-
 
-		internal bool _PainAll = false;
+		internal bool _PaintAll = false;
 
 		#endregion
 
@@ -106,9 +106,9 @@ namespace Scheduling
 
 					for(int count = 0;count < headerTimeLine._Parent._ScrollUnits;count++)
 					{
-						// When _PainAll is set, every unit is drawn without the visible-range
+						// When _PaintAll is set, every unit is drawn without the visible-range
 						// test.
-						if(this._PainAll)
+						if(this._PaintAll)
 						{
 							// The first day of a month gets the tallest line and the
 							// month-and-year label on the upper text row.
@@ -147,7 +147,7 @@ namespace Scheduling
 						}
 						// Each unit moves one cell width to the right, whether or not it was
 						// drawn.
-						startxpos = startxpos + headerTimeLine._Parent._CelWidth;
+						startxpos = startxpos + headerTimeLine._Parent._CellWidth;
 					}
 					break;
 				}
@@ -192,7 +192,7 @@ namespace Scheduling
 								DrawOfficeStyleLine(g, headerTimeLine._TopLine1, startxpos, headerTimeLine._BottomLines, startxpos, headerTimeLine._LineLeftColor, headerTimeLine._LineRightColor);
 							}
 						}
-						startxpos = startxpos + headerTimeLine._Parent._CelWidth;
+						startxpos = startxpos + headerTimeLine._Parent._CellWidth;
 					}
 					break;
 				}
@@ -231,7 +231,7 @@ namespace Scheduling
 								DrawOfficeStyleLine(g, headerTimeLine._TopLine1, startxpos, headerTimeLine._BottomLines, startxpos, headerTimeLine._LineLeftColor, headerTimeLine._LineRightColor);
 							}
 						}
-						startxpos = startxpos + headerTimeLine._Parent._CelWidth;
+						startxpos = startxpos + headerTimeLine._Parent._CellWidth;
 					}
 					break;
 				}
@@ -269,7 +269,7 @@ namespace Scheduling
 								DrawOfficeStyleLine(g, headerTimeLine._TopLine1, startxpos, headerTimeLine._BottomLines, startxpos, headerTimeLine._LineLeftColor, headerTimeLine._LineRightColor);
 							}
 						}
-						startxpos = startxpos + headerTimeLine._Parent._CelWidth;
+						startxpos = startxpos + headerTimeLine._Parent._CellWidth;
 					}
 
 					break;
@@ -304,7 +304,7 @@ namespace Scheduling
 
 
 						}
-						startxpos = startxpos + headerTimeLine._Parent._CelWidth;
+						startxpos = startxpos + headerTimeLine._Parent._CellWidth;
 					}
 					break;
 				}
@@ -341,7 +341,7 @@ namespace Scheduling
 								DrawOfficeStyleLine(g, headerTimeLine._TopLine1, startxpos, headerTimeLine._BottomLines, startxpos, headerTimeLine._LineLeftColor, headerTimeLine._LineRightColor);
 							}
 						}
-						startxpos = startxpos + headerTimeLine._Parent._CelWidth;
+						startxpos = startxpos + headerTimeLine._Parent._CellWidth;
 					}
 					break;
 				}
@@ -378,7 +378,7 @@ namespace Scheduling
 								DrawOfficeStyleLine(g, headerTimeLine._TopLine1, startxpos, headerTimeLine._BottomLines, startxpos, headerTimeLine._LineLeftColor, headerTimeLine._LineRightColor);
 							}
 						}
-						startxpos = startxpos + headerTimeLine._Parent._CelWidth;
+						startxpos = startxpos + headerTimeLine._Parent._CellWidth;
 					}
 					break;
 				}
@@ -406,7 +406,7 @@ namespace Scheduling
 							}
 							g.DrawString(startValue.AddHours(i).ToString(shortFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._SmallFont, Text, startxpos + 2, headerTimeLine._BottomTextPosY + 2);
 						}
-						startxpos = startxpos + headerTimeLine._Parent._CelWidth;
+						startxpos = startxpos + headerTimeLine._Parent._CellWidth;
 					}
 					break;
 				}
@@ -424,7 +424,7 @@ namespace Scheduling
 		/// </summary>
 		public void PaintSideButton(Graphics g, SideButton sideButton, Rectangle clip)
 		{
-			if(_PainAll)
+			if(_PaintAll)
 			{
 				Pen borderPen = new Pen(sideButton.BorderColor, 1);
 				Brush BackColor = new SolidBrush(sideButton.BackColor);
@@ -443,7 +443,7 @@ namespace Scheduling
 			}
 			else
 			{
-				// Buttons of hidden rows are skipped unless _PainAll is set.
+				// Buttons of hidden rows are skipped unless _PaintAll is set.
 				if(sideButton._MyRow._Visible)
 				{
 					Pen borderPen = new Pen(sideButton.BorderColor, 1);
@@ -529,7 +529,7 @@ namespace Scheduling
 		{
 			SolidBrush ForeColor = null;
 			Pen borderPen = null;
-			if(this._PainAll)
+			if(this._PaintAll)
 			{
 				ForeColor = new SolidBrush(row.BackColor);
 				borderPen = new Pen(row.BorderColor, 1);
@@ -546,7 +546,7 @@ namespace Scheduling
 			}
 			else
 			{
-				// Hidden rows are skipped unless _PainAll is set.
+				// Hidden rows are skipped unless _PaintAll is set.
 				if(row._Visible)
 				{
 					ForeColor = new SolidBrush(row.BackColor);
@@ -580,8 +580,8 @@ namespace Scheduling
 					// Integer division truncates, so any point inside a cell maps to that cell.
 					// For example, with RowsLeftStart 100, header X 0 and CelWidth 20, a press at
 					// x = 165 gives (165 - 100) / 20 = 3.
-					int cellDownLocX = (parent._MouseDownLocX - parent._RowsLeftStart - parent._HeaderTimeLine.Bounds.X) / parent._CelWidth;
-					int cellLocX = (parent._MouseLocX - parent._RowsLeftStart - parent._HeaderTimeLine.Bounds.X) / parent._CelWidth;
+					int cellDownLocX = (parent._MouseDownLocX - parent._RowsLeftStart - parent._HeaderTimeLine.Bounds.X) / parent._CellWidth;
+					int cellLocX = (parent._MouseLocX - parent._RowsLeftStart - parent._HeaderTimeLine.Bounds.X) / parent._CellWidth;
 					int tempInt;
 					if(cellLocX < cellDownLocX)
 					{
@@ -595,8 +595,8 @@ namespace Scheduling
 					// past its index. For example, cells 3 to 5 with width 20 span 60 to 120
 					// before the offset is added back.
 					cellLocX++;
-					cellLocX *= parent._CelWidth;
-					cellDownLocX *= parent._CelWidth;
+					cellLocX *= parent._CellWidth;
+					cellDownLocX *= parent._CellWidth;
 					cellLocX += parent._RowsLeftStart + parent._HeaderTimeLine.Bounds.X;
 					cellDownLocX += parent._RowsLeftStart + parent._HeaderTimeLine.Bounds.X;
 					// Keeps the band from starting left of the row region when the drag reached
@@ -614,8 +614,8 @@ namespace Scheduling
 					int mainWidth = cellLocX - cellDownLocX;
 					// The +1 offsets and -1 sizes keep the fill inside the grid lines. The band
 					// sits in the strip of height _TopSelectionHeight just above _RowTopStart.
-					Rectangle toppRect = new Rectangle(cellDownLocX + 1, parent._RowTopStart - parent._TopSelectionHeight + 1, mainWidth - 1, parent._TopSelectionHeight - 1);
-					g.FillRectangle(topSelection, toppRect);
+					Rectangle topRect = new Rectangle(cellDownLocX + 1, parent._RowTopStart - parent._TopSelectionHeight + 1, mainWidth - 1, parent._TopSelectionHeight - 1);
+					g.FillRectangle(topSelection, topRect);
 					topSelection.Dispose();
 				}
 			}
@@ -635,8 +635,8 @@ namespace Scheduling
 				Brush rowSelection = new SolidBrush(selectedRow._SelectionColor);
 				// Uses the same pixel-to-cell mapping as PaintTopSelection, so the row band and
 				// the top band line up cell for cell.
-				int cellDownLocX = (selectedRow._Parent._MouseDownLocX - parent._RowsLeftStart - parent._HeaderTimeLine.Bounds.X) / selectedRow._Parent._CelWidth;
-				int cellLocX = (selectedRow._Parent._MouseLocX - parent._RowsLeftStart - parent._HeaderTimeLine.Bounds.X) / selectedRow._Parent._CelWidth;
+				int cellDownLocX = (selectedRow._Parent._MouseDownLocX - parent._RowsLeftStart - parent._HeaderTimeLine.Bounds.X) / selectedRow._Parent._CellWidth;
+				int cellLocX = (selectedRow._Parent._MouseLocX - parent._RowsLeftStart - parent._HeaderTimeLine.Bounds.X) / selectedRow._Parent._CellWidth;
 				int tempInt;
 				if(cellLocX < cellDownLocX)
 				{
@@ -648,8 +648,8 @@ namespace Scheduling
 				}
 				// Adds one so the cell under the pointer is included; the right edge is exclusive.
 				cellLocX++;
-				cellLocX *= selectedRow._Parent._CelWidth;
-				cellDownLocX *= selectedRow._Parent._CelWidth;
+				cellLocX *= selectedRow._Parent._CellWidth;
+				cellDownLocX *= selectedRow._Parent._CellWidth;
 				cellLocX += parent._HeaderTimeLine.Bounds.X + selectedRow._Parent._RowsLeftStart;
 				cellDownLocX += parent._HeaderTimeLine.Bounds.X + selectedRow._Parent._RowsLeftStart;
 				// Only the right side is clamped here, to the header's right edge; the left edge

@@ -64,7 +64,7 @@ namespace Scheduling
 			this._Parent._SelectedRow = row;
 			this._Parent.CalculateSideButtonLayout();
 			this._Parent.CalculateSplitterBounds();
-			this._Parent.CalculateVirScrollbar();
+			this._Parent.CalculateVerScrollbar();
 			this._Parent.CalculateHorScrollbar();
 			this._Parent.ResetRowsTop();
 			this._Parent.SetRowsScrollPositionHor();
@@ -97,7 +97,7 @@ namespace Scheduling
 				_Parent.TimeLines.Remove(timeLine);
 			
 			removelist = null;			
-			this._Parent.CalculateVirScrollbar();
+			this._Parent.CalculateVerScrollbar();
 			this._Parent.CalculateHorScrollbar();
 			this._Parent.ResetRowsTop();
 			this._Parent.SetRowsScrollPositionHor();
@@ -120,7 +120,7 @@ namespace Scheduling
 			this._Parent.ResetRowsTop();
 			this._Parent.ResetTimeLinesTop();
 			this._Parent.CalculateSideButtonLayout();
-			this._Parent.CalculateVirScrollbar();
+			this._Parent.CalculateVerScrollbar();
 			this._Parent.CalculateSplitterBounds();
 			this._Parent.Invalidate(_Parent.DisplayRectangle);			
 		}

@@ -40,7 +40,7 @@ namespace Scheduling.Controls
             // Uses _Font's height, so changing the fonts takes effect only on the next
             // CalculatePositions call.
             this._BottomTextPosY = _BottomLines - _Font.Height + 2;
-            this._BottomSmalFontTextPosY = _BottomLines - _SmallFont.Height + 1;
+            this._BottomSmallFontTextPosY = _BottomLines - _SmallFont.Height + 1;
         }
 
         internal ScheduleBox _Parent = null;
@@ -58,7 +58,7 @@ namespace Scheduling.Controls
 
         internal int _TopTextPosY = 0;
         internal int _BottomTextPosY = 0;
-        internal int _BottomSmalFontTextPosY = 0;
+        internal int _BottomSmallFontTextPosY = 0;
 
         internal int _BottomLines = 0;
         internal int _TopLine1 =0;

@@ -31,7 +31,7 @@ namespace Scheduling.Controls
 		internal int _MouseUpLocY = 0;
 		internal int _MouseLocX = 0;
 		internal int _MouseLocY = 0;
-		internal int _CelWidth = 25;
+		internal int _CellWidth = 25;
 		internal int _SplitterWidth = 7;
 		internal int _TopSelectionHeight = 7;		
 		/// <summary>
@@ -175,7 +175,7 @@ namespace Scheduling.Controls
 			this._HeaderTimeLine = new HeaderTimeLine(this);
 			this._TimeLines = new TimeLineCollection(this);
 			CalculateScrollUnits();
-			CaculateHeaderTimeLineLayout();
+			CalculateHeaderTimeLineLayout();
 			this.CalculateSplitterBounds();
 		}
 	
@@ -252,7 +252,7 @@ namespace Scheduling.Controls
 			this._RowRegion = r;
 		}
 
-		internal void CalculateVirScrollbar()
+		internal void CalculateVerScrollbar()
 		{
 			// Vertical scroll range in pixels is the rows' total height minus the visible row
 			// region. Example: 30 rows of 20 px in a 250 px region gives 600 - 250 = 350.
@@ -289,7 +289,7 @@ namespace Scheduling.Controls
 		{
 			// Horizontal range is the full axis width (units times cell width) minus the visible
 			// width. Example: 90 units of 25 px in a 250 px region gives 2250 - 250 = 2000.
-			int scrollRange = this._ScrollUnits*_CelWidth - _RowRegion.Width;					
+			int scrollRange = this._ScrollUnits*_CellWidth - _RowRegion.Width;					
 
 			if(scrollRange >= 0 & scrollRange != hScrollBar.Maximum)
 			{							
@@ -327,18 +327,18 @@ namespace Scheduling.Controls
 				// Rows are stacked by _RowHeight from _RowTopStart, so each row's top is its index
 				// times the row height plus 50.
 				r = new Rectangle( _RowRegion.Left, i + this._RowTopStart,
-					this._CelWidth * _ScrollUnits, this._RowHeight);
+					this._CellWidth * _ScrollUnits, this._RowHeight);
 				row._Bounds = r;	
 				i += _RowHeight;					
 				SetVisibility(row);
 			}			
 		}
 
-		internal void CaculateHeaderTimeLineLayout()
+		internal void CalculateHeaderTimeLineLayout()
 		{			
 			// The header spans the whole axis plus the side area. Its height leaves
 			// _TopSelectionHeight free above the rows.
-			_HeaderTimeLine.Bounds = new Rectangle(0,0,this._ScrollUnits * this._CelWidth +
+			_HeaderTimeLine.Bounds = new Rectangle(0,0,this._ScrollUnits * this._CellWidth +
 									this._RowsLeftStart, this._RowTopStart-this._TopSelectionHeight);
 		}
 
@@ -350,7 +350,7 @@ namespace Scheduling.Controls
 			foreach(Row row in Rows)
 			{			
 				r = new Rectangle(this._RowsLeftStart, i + this._RowTopStart,
-					this._CelWidth * _ScrollUnits, this._RowHeight);
+					this._CellWidth * _ScrollUnits, this._RowHeight);
 				row._Bounds = r;				
 				i += _RowHeight;				
 				SetVisibility(row);
@@ -464,7 +464,7 @@ namespace Scheduling.Controls
 			this.CalculateRowLayout();
 			this.CalculateSideButtonRegion();
 			this.CalculateHorScrollbar();
-			this.CalculateVirScrollbar();
+			this.CalculateVerScrollbar();
 			this.CheckAllVisibilities();
 			base.Invalidate(true);
 		}
@@ -476,7 +476,7 @@ namespace Scheduling.Controls
 			this.CalculateRowLayout();
 			this.CalculateSideButtonRegion();
 			this.CalculateHorScrollbar();
-			this.CalculateVirScrollbar();
+			this.CalculateVerScrollbar();
 			this.CheckAllVisibilities();
 			this.CalculateTimeLinesLayout();		
 			// CalculateRowLayout puts the rows back unscrolled, so both scroll positions are laid on
@@ -540,10 +540,10 @@ namespace Scheduling.Controls
 				foreach(TimeLine timeLine in this._TimeLines)
 				{
 					Rectangle r = Rectangle.Intersect(timeLine._Bounds, this._RowRegion);
-					if(r.Contains(e.X,e.Y) && null != timeLine._ContexMenu)
+					if(r.Contains(e.X,e.Y) && null != timeLine._ContextMenu)
 					{
 						this._TimeLines.SelectedTimeLine = timeLine;
-						timeLine._ContexMenu.Show(this,new Point(e.X,timeLine._Bounds.Bottom + 5));
+						timeLine._ContextMenu.Show(this,new Point(e.X,timeLine._Bounds.Bottom + 5));
 						break;
 					}
 				}
@@ -560,7 +560,7 @@ namespace Scheduling.Controls
 				this.CalculateRowRegion();
 				this.CalculateSideButtonRegion();
 				this.CalculateSideButtonLayout();
-				this.CaculateHeaderTimeLineLayout();
+				this.CalculateHeaderTimeLineLayout();
 				this.CalculateSplitterBounds();
 				this.CalculateHorScrollbar();
 				// A scrollbar with nothing to scroll has Maximum -1, which drags its Value to -1 too.
@@ -583,8 +583,8 @@ namespace Scheduling.Controls
 				_IsSelectingCells = false;
 				// The same pixel-to-cell mapping as PaintSelection; the selection runs from the
 				// start of the left cell to the end of the right one.
-				int cellDownLocX = (this._MouseDownLocX - this._RowsLeftStart - this._HeaderTimeLine.Bounds.X) / this._CelWidth;
-				int cellUpLocX = (this._MouseUpLocX - this._RowsLeftStart - this._HeaderTimeLine.Bounds.X) / this._CelWidth;
+				int cellDownLocX = (this._MouseDownLocX - this._RowsLeftStart - this._HeaderTimeLine.Bounds.X) / this._CellWidth;
+				int cellUpLocX = (this._MouseUpLocX - this._RowsLeftStart - this._HeaderTimeLine.Bounds.X) / this._CellWidth;
 				this.OnTimeSelectionChanged(
 					this._StartValue.AddTicks(Math.Min(cellDownLocX, cellUpLocX) * this._ValuePerCell.Ticks),
 					this._StartValue.AddTicks((Math.Max(cellDownLocX, cellUpLocX) + 1) * this._ValuePerCell.Ticks));
@@ -652,7 +652,7 @@ namespace Scheduling.Controls
 					this.CalculateRowLayout();
 					this.CalculateSideButtonRegion();
 					this.CalculateSideButtonLayout();
-					this.CaculateHeaderTimeLineLayout();					
+					this.CalculateHeaderTimeLineLayout();					
 					this.CalculateTimeLinesLayout();	
 					this.CheckAllVisibilities();
 					this.CalculateSplitterBounds();
@@ -718,7 +718,7 @@ namespace Scheduling.Controls
 						this.CalculateRowRegion();
 						this.CalculateSideButtonRegion();						
 						this.CalculateSideButtonLayout();
-						this.CaculateHeaderTimeLineLayout();
+						this.CalculateHeaderTimeLineLayout();
 						this.CalculateHorScrollbar();
 						this.CheckAllVisibilities();
 						this.hScrollBar.Value = this.hScrollBar.Minimum;
@@ -749,7 +749,7 @@ namespace Scheduling.Controls
 						this.CalculateRowRegion();
 						this.CalculateSideButtonRegion();						
 						this.CalculateSideButtonLayout();
-						this.CaculateHeaderTimeLineLayout();
+						this.CalculateHeaderTimeLineLayout();
 						this.CalculateHorScrollbar();
 						this.CheckAllVisibilities();
 						this.hScrollBar.Value = this.hScrollBar.Minimum;
@@ -762,18 +762,18 @@ namespace Scheduling.Controls
 		}
 		public int CellWidth
 		{
-			get	{return this._CelWidth;}
+			get	{return this._CellWidth;}
 			set
 			{
 				// A new cell width changes the axis's pixel length, so the layout is rebuilt and
 				// scrolling resets to the start.
-				if(this._CelWidth != value)
+				if(this._CellWidth != value)
 				{
-					this._CelWidth = value;
+					this._CellWidth = value;
 					this.CalculateRowRegion();
 					this.CalculateScrollUnits();					
 					this.CalculateRowLayout();
-					this.CaculateHeaderTimeLineLayout();
+					this.CalculateHeaderTimeLineLayout();
 					this.hScrollBar.Value = this.hScrollBar.Minimum;
 					this.CalculateHorScrollbar();
 					this.CalculateTimeLinesLayout();										

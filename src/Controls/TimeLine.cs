@@ -17,7 +17,7 @@ namespace Scheduling.Controls
 		internal Font _Font=new Font("Trebuchet ms",10);
 		internal Color _ForeColor=Color.Black;
 		internal object _Tag=null;
-		internal ContextMenu _ContexMenu=null;
+		internal ContextMenu _ContextMenu=null;
 		internal PaintStyle _PaintStyle=PaintStyle.Gradient;
 		internal ToolTip _ToolTip=null;
 
@@ -81,10 +81,10 @@ namespace Scheduling.Controls
 		/// </summary>
 		public ContextMenu ContextMenu
 		{
-			get{return this._ContexMenu;}
+			get{return this._ContextMenu;}
 			set
 			{
-				this._ContexMenu=value;
+				this._ContextMenu=value;
 			}
 		}
 
@@ -264,8 +264,8 @@ namespace Scheduling.Controls
 		{
 			if (this._Parent==null || this._ParentRow==null)return;
 			int axisLeft=this._Parent._HeaderTimeLine.Bounds.X+this._Parent._RowsLeftStart;
-			int left=axisLeft+(int)((this._StartValue-this._Parent._StartValue).Ticks*this._Parent._CelWidth/this._Parent._ValuePerCell.Ticks);
-			int right=axisLeft+(int)((this._EndValue-this._Parent._StartValue).Ticks*this._Parent._CelWidth/this._Parent._ValuePerCell.Ticks);
+			int left=axisLeft+(int)((this._StartValue-this._Parent._StartValue).Ticks*this._Parent._CellWidth/this._Parent._ValuePerCell.Ticks);
+			int right=axisLeft+(int)((this._EndValue-this._Parent._StartValue).Ticks*this._Parent._CellWidth/this._Parent._ValuePerCell.Ticks);
 			this._Bounds=new Rectangle(left,this._ParentRow._Bounds.Y+1,right-left,this._ParentRow._Bounds.Height-1);
 		}
 		/// <summary>
