@@ -89,7 +89,7 @@ namespace Scheduling
 
 			LinearGradientBrush gradientBrush = new LinearGradientBrush(headerTimeLine.Bounds, headerTimeLine._TopColor, headerTimeLine._BottomColor, LinearGradientMode.Vertical);
 
-			Brush Text = new SolidBrush(headerTimeLine._TextColor);
+			Brush textBrush = new SolidBrush(headerTimeLine._TextColor);
 			Pen borderPen = new Pen(headerTimeLine._BorderColor, 1);
 			DateTime startValue = headerTimeLine._Parent._StartValue;
 			TimeSpan valuePerCell = headerTimeLine._Parent._ValuePerCell;
@@ -115,13 +115,13 @@ namespace Scheduling
 							if(startValue.AddDays(count).Day == 1)
 							{
 								DrawOfficeStyleLine(g, headerTimeLine._TopLine5, startxpos, headerTimeLine._BottomLines, startxpos, headerTimeLine._LineLeftColor, headerTimeLine._LineRightColor);
-								g.DrawString(startValue.AddDays(count).ToString(longFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, Text, startxpos + 2, headerTimeLine._TopTextPosY);
+								g.DrawString(startValue.AddDays(count).ToString(longFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, textBrush, startxpos + 2, headerTimeLine._TopTextPosY);
 							}
 							else
 							{
 								DrawOfficeStyleLine(g, headerTimeLine._TopLine2, startxpos, headerTimeLine._BottomLines, startxpos, headerTimeLine._LineLeftColor, headerTimeLine._LineRightColor);
 							}
-							g.DrawString(startValue.AddDays(count).ToString(shortFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, Text, startxpos + 2, headerTimeLine._BottomTextPosY);
+							g.DrawString(startValue.AddDays(count).ToString(shortFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, textBrush, startxpos + 2, headerTimeLine._BottomTextPosY);
 
 
 						}
@@ -136,13 +136,13 @@ namespace Scheduling
 								if(startValue.AddDays(count).Day == 1)
 								{
 									DrawOfficeStyleLine(g, headerTimeLine._TopLine5, startxpos, headerTimeLine._BottomLines, startxpos, headerTimeLine._LineLeftColor, headerTimeLine._LineRightColor);
-									g.DrawString(startValue.AddDays(count).ToString(longFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, Text, startxpos + 2, headerTimeLine._TopTextPosY);
+									g.DrawString(startValue.AddDays(count).ToString(longFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, textBrush, startxpos + 2, headerTimeLine._TopTextPosY);
 								}
 								else
 								{
 									DrawOfficeStyleLine(g, headerTimeLine._TopLine2, startxpos, headerTimeLine._BottomLines, startxpos, headerTimeLine._LineLeftColor, headerTimeLine._LineRightColor);
 								}
-								g.DrawString(startValue.AddDays(count).ToString(shortFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, Text, startxpos + 2, headerTimeLine._BottomTextPosY);
+								g.DrawString(startValue.AddDays(count).ToString(shortFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, textBrush, startxpos + 2, headerTimeLine._BottomTextPosY);
 							}
 						}
 						// Each unit moves one cell width to the right, whether or not it was
@@ -169,7 +169,7 @@ namespace Scheduling
 								if(startValue.AddHours((count * 12)).Day == 1)
 								{
 									DrawOfficeStyleLine(g, headerTimeLine._TopLine5, startxpos, headerTimeLine._BottomLines, startxpos, headerTimeLine._LineLeftColor, headerTimeLine._LineRightColor);
-									g.DrawString(startValue.AddHours((count * 12)).ToString(longFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, Text, startxpos + 2, headerTimeLine._TopTextPosY);
+									g.DrawString(startValue.AddHours((count * 12)).ToString(longFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, textBrush, startxpos + 2, headerTimeLine._TopTextPosY);
 								}
 								else
 								{
@@ -184,7 +184,7 @@ namespace Scheduling
 								}
 								else
 								{
-									g.DrawString(startValue.AddHours((count * 12)).ToString(shortFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, Text, startxpos + 2, headerTimeLine._BottomTextPosY);
+									g.DrawString(startValue.AddHours((count * 12)).ToString(shortFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, textBrush, startxpos + 2, headerTimeLine._BottomTextPosY);
 								}
 							}
 							else
@@ -213,18 +213,18 @@ namespace Scheduling
 							if(startValue.AddMinutes(i * 10).Hour == 0 & startValue.AddMinutes(i * 10).Minute == 0)
 							{
 								DrawOfficeStyleLine(g, headerTimeLine._TopLine5, startxpos, headerTimeLine._BottomLines, startxpos, headerTimeLine._LineLeftColor, headerTimeLine._LineRightColor);
-								g.DrawString(startValue.AddMinutes(i * 10).ToString(longFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, Text, startxpos + 2, headerTimeLine._TopTextPosY);
-								g.DrawString(startValue.AddMinutes(i * 10).ToString(shortFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, Text, startxpos + 2, headerTimeLine._BottomTextPosY + 2);
+								g.DrawString(startValue.AddMinutes(i * 10).ToString(longFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, textBrush, startxpos + 2, headerTimeLine._TopTextPosY);
+								g.DrawString(startValue.AddMinutes(i * 10).ToString(shortFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, textBrush, startxpos + 2, headerTimeLine._BottomTextPosY + 2);
 							}
 							else if(startValue.AddMinutes(i * 10).Minute == 0)
 							{
 								DrawOfficeStyleLine(g, headerTimeLine._TopLine3, startxpos, headerTimeLine._BottomLines, startxpos, headerTimeLine._LineLeftColor, headerTimeLine._LineRightColor);
-								g.DrawString(startValue.AddMinutes(i * 10).ToString(shortFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, Text, startxpos + 2, headerTimeLine._BottomTextPosY + 2);
+								g.DrawString(startValue.AddMinutes(i * 10).ToString(shortFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, textBrush, startxpos + 2, headerTimeLine._BottomTextPosY + 2);
 							}
 							else if(startValue.AddMinutes(i * 10).Minute == 30)
 							{
 								DrawOfficeStyleLine(g, headerTimeLine._TopLine2, startxpos, headerTimeLine._BottomLines, startxpos, headerTimeLine._LineLeftColor, headerTimeLine._LineRightColor);
-								g.DrawString(startValue.AddMinutes(i * 10).ToString(smallshortFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._SmallFont, Text, startxpos + 2, headerTimeLine._BottomTextPosY + 2);
+								g.DrawString(startValue.AddMinutes(i * 10).ToString(smallshortFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._SmallFont, textBrush, startxpos + 2, headerTimeLine._BottomTextPosY + 2);
 							}
 							else
 							{
@@ -251,18 +251,18 @@ namespace Scheduling
 							if(startValue.AddMinutes(i * 15).Hour == 0 & startValue.AddMinutes(i * 15).Minute == 0)
 							{
 								DrawOfficeStyleLine(g, headerTimeLine._TopLine5, startxpos, headerTimeLine._BottomLines, startxpos, headerTimeLine._LineLeftColor, headerTimeLine._LineRightColor);
-								g.DrawString(startValue.AddMinutes(i * 15).ToString(longFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, Text, startxpos + 2, headerTimeLine._TopTextPosY);
-								g.DrawString(startValue.AddMinutes(i * 15).ToString(shortFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, Text, startxpos + 2, headerTimeLine._BottomTextPosY + 2);
+								g.DrawString(startValue.AddMinutes(i * 15).ToString(longFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, textBrush, startxpos + 2, headerTimeLine._TopTextPosY);
+								g.DrawString(startValue.AddMinutes(i * 15).ToString(shortFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, textBrush, startxpos + 2, headerTimeLine._BottomTextPosY + 2);
 							}
 							else if(startValue.AddMinutes(i * 15).Minute == 0)
 							{
 								DrawOfficeStyleLine(g, headerTimeLine._TopLine3, startxpos, headerTimeLine._BottomLines, startxpos, headerTimeLine._LineLeftColor, headerTimeLine._LineRightColor);
-								g.DrawString(startValue.AddMinutes(i * 15).ToString(shortFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, Text, startxpos + 2, headerTimeLine._BottomTextPosY + 2);
+								g.DrawString(startValue.AddMinutes(i * 15).ToString(shortFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, textBrush, startxpos + 2, headerTimeLine._BottomTextPosY + 2);
 							}
 							else if(startValue.AddMinutes(i * 15).Minute == 30)
 							{
 								DrawOfficeStyleLine(g, headerTimeLine._TopLine2, startxpos, headerTimeLine._BottomLines, startxpos, headerTimeLine._LineLeftColor, headerTimeLine._LineRightColor);
-								g.DrawString(startValue.AddMinutes(i * 15).ToString(smallshortFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._SmallFont, Text, startxpos + 2, headerTimeLine._BottomTextPosY + 2);
+								g.DrawString(startValue.AddMinutes(i * 15).ToString(smallshortFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._SmallFont, textBrush, startxpos + 2, headerTimeLine._BottomTextPosY + 2);
 							}
 							else
 							{
@@ -289,13 +289,13 @@ namespace Scheduling
 							if(startValue.AddMinutes(i * 30).Hour == 0 & startValue.AddMinutes(i * 30).Minute == 0)
 							{
 								DrawOfficeStyleLine(g, headerTimeLine._TopLine5, startxpos, headerTimeLine._BottomLines, startxpos, headerTimeLine._LineLeftColor, headerTimeLine._LineRightColor);
-								g.DrawString(startValue.AddMinutes(i * 30).ToString(longFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, Text, startxpos + 2, headerTimeLine._TopTextPosY);
-								g.DrawString(startValue.AddMinutes(i * 30).ToString(shortFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._SmallFont, Text, startxpos + 2, headerTimeLine._BottomTextPosY + 2);
+								g.DrawString(startValue.AddMinutes(i * 30).ToString(longFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, textBrush, startxpos + 2, headerTimeLine._TopTextPosY);
+								g.DrawString(startValue.AddMinutes(i * 30).ToString(shortFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._SmallFont, textBrush, startxpos + 2, headerTimeLine._BottomTextPosY + 2);
 							}
 							else if(startValue.AddMinutes(i * 30).Minute == 0)
 							{
 								DrawOfficeStyleLine(g, headerTimeLine._TopLine2, startxpos, headerTimeLine._BottomLines, startxpos, headerTimeLine._LineLeftColor, headerTimeLine._LineRightColor);
-								g.DrawString(startValue.AddMinutes(i * 30).ToString(shortFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._SmallFont, Text, startxpos + 2, headerTimeLine._BottomTextPosY + 2);
+								g.DrawString(startValue.AddMinutes(i * 30).ToString(shortFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._SmallFont, textBrush, startxpos + 2, headerTimeLine._BottomTextPosY + 2);
 							}
 							else
 							{
@@ -323,18 +323,18 @@ namespace Scheduling
 							if(startValue.AddMinutes(i * 5).Hour == 0 & startValue.AddMinutes(i * 5).Minute == 0)
 							{
 								DrawOfficeStyleLine(g, headerTimeLine._TopLine5, startxpos, headerTimeLine._BottomLines, startxpos, headerTimeLine._LineLeftColor, headerTimeLine._LineRightColor);
-								g.DrawString(startValue.AddMinutes(i * 5).ToString(longFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, Text, startxpos + 2, headerTimeLine._TopTextPosY);
-								g.DrawString(startValue.AddMinutes(i * 5).ToString(shortFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, Text, startxpos + 2, headerTimeLine._BottomTextPosY + 2);
+								g.DrawString(startValue.AddMinutes(i * 5).ToString(longFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, textBrush, startxpos + 2, headerTimeLine._TopTextPosY);
+								g.DrawString(startValue.AddMinutes(i * 5).ToString(shortFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, textBrush, startxpos + 2, headerTimeLine._BottomTextPosY + 2);
 							}
 							else if(startValue.AddMinutes(i * 5).Minute == 0)
 							{
 								DrawOfficeStyleLine(g, headerTimeLine._TopLine3, startxpos, headerTimeLine._BottomLines, startxpos, headerTimeLine._LineLeftColor, headerTimeLine._LineRightColor);
-								g.DrawString(startValue.AddMinutes(i * 5).ToString(shortFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, Text, startxpos + 2, headerTimeLine._BottomTextPosY + 2);
+								g.DrawString(startValue.AddMinutes(i * 5).ToString(shortFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, textBrush, startxpos + 2, headerTimeLine._BottomTextPosY + 2);
 							}
 							else if(startValue.AddMinutes(i * 5).Minute == 30 | startValue.AddMinutes(i * 5).Minute == 15 | startValue.AddMinutes(i * 5).Minute == 45)
 							{
 								DrawOfficeStyleLine(g, headerTimeLine._TopLine2, startxpos, headerTimeLine._BottomLines, startxpos, headerTimeLine._LineLeftColor, headerTimeLine._LineRightColor);
-								g.DrawString(startValue.AddMinutes(i * 5).ToString(smallshortFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._SmallFont, Text, startxpos + 2, headerTimeLine._BottomTextPosY + 2);
+								g.DrawString(startValue.AddMinutes(i * 5).ToString(smallshortFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._SmallFont, textBrush, startxpos + 2, headerTimeLine._BottomTextPosY + 2);
 							}
 							else
 							{
@@ -360,18 +360,18 @@ namespace Scheduling
 							if(startValue.AddMinutes(i * 6).Hour == 0 & startValue.AddMinutes(i * 6).Minute == 0)
 							{
 								DrawOfficeStyleLine(g, headerTimeLine._TopLine5, startxpos, headerTimeLine._BottomLines, startxpos, headerTimeLine._LineLeftColor, headerTimeLine._LineRightColor);
-								g.DrawString(startValue.AddMinutes(i * 6).ToString(longFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, Text, startxpos + 2, headerTimeLine._TopTextPosY);
-								g.DrawString(startValue.AddMinutes(i * 6).ToString(shortFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, Text, startxpos + 2, headerTimeLine._BottomTextPosY + 2);
+								g.DrawString(startValue.AddMinutes(i * 6).ToString(longFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, textBrush, startxpos + 2, headerTimeLine._TopTextPosY);
+								g.DrawString(startValue.AddMinutes(i * 6).ToString(shortFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, textBrush, startxpos + 2, headerTimeLine._BottomTextPosY + 2);
 							}
 							else if(startValue.AddMinutes(i * 6).Minute == 0)
 							{
 								DrawOfficeStyleLine(g, headerTimeLine._TopLine3, startxpos, headerTimeLine._BottomLines, startxpos, headerTimeLine._LineLeftColor, headerTimeLine._LineRightColor);
-								g.DrawString(startValue.AddMinutes(i * 6).ToString(shortFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, Text, startxpos + 2, headerTimeLine._BottomTextPosY + 2);
+								g.DrawString(startValue.AddMinutes(i * 6).ToString(shortFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, textBrush, startxpos + 2, headerTimeLine._BottomTextPosY + 2);
 							}
 							else if(startValue.AddMinutes(i * 6).Minute == 30)
 							{
 								DrawOfficeStyleLine(g, headerTimeLine._TopLine2, startxpos, headerTimeLine._BottomLines, startxpos, headerTimeLine._LineLeftColor, headerTimeLine._LineRightColor);
-								g.DrawString(startValue.AddMinutes(i * 6).ToString(smallshortFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._SmallFont, Text, startxpos + 2, headerTimeLine._BottomTextPosY + 2);
+								g.DrawString(startValue.AddMinutes(i * 6).ToString(smallshortFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._SmallFont, textBrush, startxpos + 2, headerTimeLine._BottomTextPosY + 2);
 							}
 							else
 							{
@@ -398,13 +398,13 @@ namespace Scheduling
 							if(startValue.AddHours(i).Hour == 0)
 							{
 								DrawOfficeStyleLine(g, headerTimeLine._TopLine5, startxpos, headerTimeLine._BottomLines, startxpos, headerTimeLine._LineLeftColor, headerTimeLine._LineRightColor);
-								g.DrawString(startValue.AddHours(i).ToString(longFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, Text, startxpos + 2, headerTimeLine._TopTextPosY);
+								g.DrawString(startValue.AddHours(i).ToString(longFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, textBrush, startxpos + 2, headerTimeLine._TopTextPosY);
 							}
 							else
 							{
 								DrawOfficeStyleLine(g, headerTimeLine._TopLine1, startxpos, headerTimeLine._BottomLines, startxpos, headerTimeLine._LineLeftColor, headerTimeLine._LineRightColor);
 							}
-							g.DrawString(startValue.AddHours(i).ToString(shortFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._SmallFont, Text, startxpos + 2, headerTimeLine._BottomTextPosY + 2);
+							g.DrawString(startValue.AddHours(i).ToString(shortFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._SmallFont, textBrush, startxpos + 2, headerTimeLine._BottomTextPosY + 2);
 						}
 						startxpos = startxpos + headerTimeLine._Parent._CellWidth;
 					}
@@ -416,7 +416,7 @@ namespace Scheduling
 
 			gradientBrush.Dispose();
 			borderPen.Dispose();
-			Text.Dispose();
+			textBrush.Dispose();
 		}
 
 		/// <summary>
@@ -427,19 +427,19 @@ namespace Scheduling
 			if(_PaintAll)
 			{
 				Pen borderPen = new Pen(sideButton.BorderColor, 1);
-				Brush BackColor = new SolidBrush(sideButton.BackColor);
-				Brush ForeColor = new SolidBrush(sideButton.ForeColor);
+				Brush backBrush = new SolidBrush(sideButton.BackColor);
+				Brush foreBrush = new SolidBrush(sideButton.ForeColor);
 
 				// The clip set here stays on the Graphics after the call, so anything the caller
 				// paints afterwards is limited to the same area.
 				g.SetClip(clip);
-				g.FillRectangle(BackColor, sideButton.Bounds);
+				g.FillRectangle(backBrush, sideButton.Bounds);
 				// The button shows its row's Text, wrapped within the button bounds.
-				g.DrawString(sideButton._MyRow.Text, sideButton.Font, ForeColor, sideButton.Bounds);
+				g.DrawString(sideButton._MyRow.Text, sideButton.Font, foreBrush, sideButton.Bounds);
 				g.DrawRectangle(borderPen, sideButton.Bounds);
 				borderPen.Dispose();
-				BackColor.Dispose();
-				ForeColor.Dispose();
+				backBrush.Dispose();
+				foreBrush.Dispose();
 			}
 			else
 			{
@@ -447,16 +447,16 @@ namespace Scheduling
 				if(sideButton._MyRow._Visible)
 				{
 					Pen borderPen = new Pen(sideButton.BorderColor, 1);
-					Brush BackColor = new SolidBrush(sideButton.BackColor);
-					Brush ForeColor = new SolidBrush(sideButton.ForeColor);
+					Brush backBrush = new SolidBrush(sideButton.BackColor);
+					Brush foreBrush = new SolidBrush(sideButton.ForeColor);
 
 					g.SetClip(clip);
-					g.FillRectangle(BackColor, sideButton.Bounds);
-					g.DrawString(sideButton._MyRow.Text, sideButton.Font, ForeColor, sideButton.Bounds);
+					g.FillRectangle(backBrush, sideButton.Bounds);
+					g.DrawString(sideButton._MyRow.Text, sideButton.Font, foreBrush, sideButton.Bounds);
 					g.DrawRectangle(borderPen, sideButton.Bounds);
 					borderPen.Dispose();
-					BackColor.Dispose();
-					ForeColor.Dispose();
+					backBrush.Dispose();
+					foreBrush.Dispose();
 				}
 			}
 		}
@@ -466,23 +466,23 @@ namespace Scheduling
 		/// </summary>
 		public void PaintTimeLine(Graphics g, TimeLine timeLine)
 		{
-			Brush ForeColor = new SolidBrush(timeLine._ForeColor);
+			Brush foreBrush = new SolidBrush(timeLine._ForeColor);
 			if(timeLine._PaintStyle == PaintStyle.Flat)
 			{
-				Brush BackColor = null;
+				Brush backBrush = null;
 				if(timeLine._Parent._ShowTimeLineSelection & timeLine._Parent._SelectedTimeLine == timeLine)
 				{
 					// An alpha of 85 makes the selected flat bar a translucent version of its
 					// colour, so selection shows without an extra border.
-					BackColor = new SolidBrush(Color.FromArgb(85, timeLine._BackColor));
+					backBrush = new SolidBrush(Color.FromArgb(85, timeLine._BackColor));
 				}
 				else
 				{
-					BackColor = new SolidBrush(timeLine._BackColor);
+					backBrush = new SolidBrush(timeLine._BackColor);
 				}
 
-				g.FillRectangle(BackColor, timeLine._Bounds);
-				BackColor.Dispose();
+				g.FillRectangle(backBrush, timeLine._Bounds);
+				backBrush.Dispose();
 			}
 			if(timeLine._PaintStyle == PaintStyle.Gradient)
 			{
@@ -517,8 +517,8 @@ namespace Scheduling
 			}
 			// The text is drawn last so that it lies above the fill and the border in both paint
 			// styles.
-			g.DrawString(timeLine.Text, timeLine.Font, ForeColor, timeLine._Bounds);
-			ForeColor.Dispose();
+			g.DrawString(timeLine.Text, timeLine.Font, foreBrush, timeLine._Bounds);
+			foreBrush.Dispose();
 		}
 
 
@@ -527,13 +527,13 @@ namespace Scheduling
 		/// </summary>
 		public void PaintRow(Graphics g, Row row)
 		{
-			SolidBrush ForeColor = null;
+			SolidBrush backBrush = null;
 			Pen borderPen = null;
 			if(this._PaintAll)
 			{
-				ForeColor = new SolidBrush(row.BackColor);
+				backBrush = new SolidBrush(row.BackColor);
 				borderPen = new Pen(row.BorderColor, 1);
-				g.FillRectangle(ForeColor, row.Bounds);
+				g.FillRectangle(backBrush, row.Bounds);
 				g.DrawRectangle(borderPen, row.Bounds);
 				// In design mode, the selected row gets an inner rectangle inset by 5 pixels on
 				// each side.
@@ -542,23 +542,23 @@ namespace Scheduling
 					g.DrawRectangle(borderPen, row.Bounds.X + 5, row.Bounds.Y + 5, row.Bounds.Width - 10, row.Bounds.Height - 10);
 				}
 				borderPen.Dispose();
-				ForeColor.Dispose();
+				backBrush.Dispose();
 			}
 			else
 			{
 				// Hidden rows are skipped unless _PaintAll is set.
 				if(row._Visible)
 				{
-					ForeColor = new SolidBrush(row.BackColor);
+					backBrush = new SolidBrush(row.BackColor);
 					borderPen = new Pen(row.BorderColor, 1);
-					g.FillRectangle(ForeColor, row.Bounds);
+					g.FillRectangle(backBrush, row.Bounds);
 					g.DrawRectangle(borderPen, row.Bounds);
 					if(row == row._Parent._SelectedRow & row._Parent.InDesignMode())
 					{
 						g.DrawRectangle(borderPen, row.Bounds.X + 5, row.Bounds.Y + 5, row.Bounds.Width - 10, row.Bounds.Height - 10);
 					}
 					borderPen.Dispose();
-					ForeColor.Dispose();
+					backBrush.Dispose();
 				}
 			}
 		}  // PaintRow(...)
@@ -672,30 +672,29 @@ namespace Scheduling
 		public void PaintSplitter(Graphics g, ScheduleBox parent)
 		{
 			//Get the colors.
-			Color darkColor = Color.FromArgb(89, 135, 214);
-			Color lightColor = Color.FromArgb(0, 45, 150);
+			Color lightColor = Color.FromArgb(89, 135, 214);
+			Color darkColor = Color.FromArgb(0, 45, 150);
 
 			//Create the gradient brush and paint the column.
 			Rectangle splitRect = parent._SplitterBounds;
 			// Horizontal mode runs the gradient across the splitter's width, from left to right.
-			LinearGradientBrush gradientBrush = new LinearGradientBrush(splitRect, darkColor, lightColor, LinearGradientMode.Horizontal);
+			LinearGradientBrush gradientBrush = new LinearGradientBrush(splitRect, lightColor, darkColor, LinearGradientMode.Horizontal);
 			g.FillRectangle(gradientBrush, splitRect);
 
 			int Rowcount = parent._Rows.Count;
-			// Despite the names, x is the vertical start and y the horizontal centre, which is why
-			// they are passed swapped below. The grip starts Rowcount pixels above the middle.
-			// With Rowcount / 2 dots spaced 4 pixels apart, the dots span about 2 * Rowcount
-			// pixels centred on the splitter. For example, top 0, bottom 200 and 10 rows give x =
-			// 90 and five dots at 90, 94, 98, 102 and 106.
-			int x = (splitRect.Bottom + splitRect.Top) / 2 - Rowcount;
+			// The grip starts Rowcount pixels above the middle. With Rowcount / 2 dots spaced 4
+			// pixels apart, the dots span about 2 * Rowcount pixels centred on the splitter. For
+			// example, top 0, bottom 200 and 10 rows give gripTop = 90 and five dots at 90, 94,
+			// 98, 102 and 106.
+			int gripTop = (splitRect.Bottom + splitRect.Top) / 2 - Rowcount;
 			// The -2 centres the 3-pixel-wide dot on the splitter's midline.
-			int y = splitRect.Left + (splitRect.Width / 2) - 2;
+			int gripLeft = splitRect.Left + (splitRect.Width / 2) - 2;
 
 			// The number of grip dots grows with the row count; with zero or one row no dots are
 			// drawn.
 			for(int i = 0;i < Rowcount / 2;i++)
 			{
-				DrawOfficeStylePoint(g, y, x + (i * 4));
+				DrawOfficeStylePoint(g, gripLeft, gripTop + (i * 4));
 
 			}
 
