@@ -92,7 +92,6 @@ namespace Scheduling
 			Brush textBrush = new SolidBrush(headerTimeLine._TextColor);
 			Pen borderPen = new Pen(headerTimeLine._BorderColor, 1);
 			DateTime startValue = headerTimeLine._Parent._StartValue;
-			TimeSpan valuePerCell = headerTimeLine._Parent._ValuePerCell;
 
 			g.FillRectangle(gradientBrush, headerTimeLine.Bounds);
 			g.DrawRectangle(borderPen, headerTimeLine.Bounds);
@@ -175,9 +174,9 @@ namespace Scheduling
 								{
 									DrawOfficeStyleLine(g, headerTimeLine._TopLine2, startxpos, headerTimeLine._BottomLines, startxpos, headerTimeLine._LineLeftColor, headerTimeLine._LineRightColor);
 								}
-								// The "d" format of DayOfWeek gives its numeric value, where 0 is
-								// Sunday and 6 is Saturday. Both days get a red label.
-								int dayOfTheWeek = Convert.ToInt16(startValue.AddHours((count * 12)).DayOfWeek.ToString("d"));
+								// DayOfWeek counts from 0 for Sunday to 6 for Saturday. Both days get a
+								// red label.
+								int dayOfTheWeek = (int)startValue.AddHours((count * 12)).DayOfWeek;
 								if(dayOfTheWeek == 6 | dayOfTheWeek == 0)
 								{
 									g.DrawString(startValue.AddHours((count * 12)).ToString(shortFormat, System.Globalization.CultureInfo.CurrentUICulture), headerTimeLine._Font, Brushes.Red, startxpos + 2, headerTimeLine._BottomTextPosY);

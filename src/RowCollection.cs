@@ -33,12 +33,12 @@ namespace Scheduling
 
 		public void Insert(int index, Controls.Row row)
 		{
-			this.List.Insert(index, (object)row);
+			this.List.Insert(index, row);
 		}
 
 		public int IndexOf(Controls.Row row)
 		{
-			return this.List.IndexOf((object)row);
+			return this.List.IndexOf(row);
 		}
 
 		public void CopyTo(Controls.Row[] array, int index) 
@@ -48,7 +48,7 @@ namespace Scheduling
 
 		public int Add(Controls.Row row)
 		{
-			return this.List.Add((object)row);
+			return this.List.Add(row);
 		}
 
 		/// <summary>
@@ -75,7 +75,7 @@ namespace Scheduling
 
 		public void Remove(Controls.Row row)
 		{
-			this.List.Remove((object)row);
+			this.List.Remove(row);
 		}	
 
 		/// <summary>
@@ -96,7 +96,6 @@ namespace Scheduling
 			foreach(Controls.TimeLine timeLine in removelist)
 				_Parent.TimeLines.Remove(timeLine);
 			
-			removelist = null;			
 			this._Parent.CalculateVerScrollbar();
 			this._Parent.CalculateHorScrollbar();
 			this._Parent.ResetRowsTop();

@@ -17,7 +17,7 @@ namespace Scheduling
 			this._Parent=parent;
 		}
 
-		new public TimeLine this[int index]
+		public TimeLine this[int index]
 		{
 			get{return (TimeLine)this.List[index];}
 			set{this.List[index]=value;}
@@ -69,7 +69,6 @@ namespace Scheduling
 			if (timeLine._ToolTip!=null)timeLine._ToolTip.Dispose();
 			this._Parent.Invalidate(this._Parent._RowRegion);
 			this.List.Remove(timeLine);
-			timeLine=null;
 			// The selection is reset after removal in case the removed bar was selected.
 			this._Parent.SetSelectedTimeLine();
 		}

@@ -119,7 +119,7 @@ namespace Scheduling.Controls
 
 		public Row(string rowText) : this()
 		{	
-			this.Text = rowText;; 
+			this.Text = rowText;
 		}
 	}
 }

@@ -219,8 +219,7 @@ namespace Scheduling.Controls
 			{
 				foreach(Row row in Rows)
 				{
-					Rectangle r = row._Bounds;
-					if(r.Contains(e.X,e.Y))
+					if(row._Bounds.Contains(e.X,e.Y))
 					{
 						ISelectionService svc = (ISelectionService)this.GetService(typeof(ISelectionService));
 						ArrayList a = new ArrayList();
@@ -238,18 +237,16 @@ namespace Scheduling.Controls
 		{
 			// The side-button region spans from the left edge up to the splitter, which is
 			// _SplitterWidth left of the row region.
-			Rectangle r = new Rectangle(0,this._RowTopStart, this._RowRegion.X - _SplitterWidth,
+			_SideButtonRegion = new Rectangle(0,this._RowTopStart, this._RowRegion.X - _SplitterWidth,
 				this.Height - _RowTopStart - this.hScrollBar.Height);
-			_SideButtonRegion = r;
 		}		
 
 		internal void CalculateRowRegion()
 		{
 			// The row region sits right of the side buttons and below the header, minus the
 			// scrollbar widths. At the default 400x320 size this is 132,50 at 252x254.
-			Rectangle r = new Rectangle(this._RowsLeftStart, this._RowTopStart, this.Width - _RowsLeftStart - this.vScrollBar.Width,
+			this._RowRegion = new Rectangle(this._RowsLeftStart, this._RowTopStart, this.Width - _RowsLeftStart - this.vScrollBar.Width,
 				this.Height - this._RowTopStart - this.hScrollBar.Height);
-			this._RowRegion = r;
 		}
 
 		internal void CalculateVerScrollbar()
@@ -320,15 +317,13 @@ namespace Scheduling.Controls
 
 		internal void ResetRowsTop()
 		{
-			Rectangle r;
 			int i = 0;
 			foreach(Row row in Rows)
 			{			
 				// Rows are stacked by _RowHeight from _RowTopStart, so each row's top is its index
-				// times the row height plus 50.
-				r = new Rectangle( _RowRegion.Left, i + this._RowTopStart,
+				// times the row height plus _RowTopStart.
+				row._Bounds = new Rectangle( _RowRegion.Left, i + this._RowTopStart,
 					this._CellWidth * _ScrollUnits, this._RowHeight);
-				row._Bounds = r;	
 				i += _RowHeight;					
 				SetVisibility(row);
 			}			
@@ -345,13 +340,11 @@ namespace Scheduling.Controls
 		internal void CalculateRowLayout()
 		{
 			//calculate the layout of the rows
-			Rectangle r;
 			int i = 0;
 			foreach(Row row in Rows)
 			{			
-				r = new Rectangle(this._RowsLeftStart, i + this._RowTopStart,
+				row._Bounds = new Rectangle(this._RowsLeftStart, i + this._RowTopStart,
 					this._CellWidth * _ScrollUnits, this._RowHeight);
-				row._Bounds = r;				
 				i += _RowHeight;				
 				SetVisibility(row);
 			}
@@ -360,18 +353,15 @@ namespace Scheduling.Controls
 
 		internal void ResetRowsLeft()
 		{
-			Rectangle r;
 			foreach(Row row in Rows)
 			{			
-				r = new Rectangle(_RowRegion.X, row.Bounds.Y, row.Bounds.Width, row.Bounds.Height);
-				row._Bounds = r;						
+				row._Bounds = new Rectangle(_RowRegion.X, row.Bounds.Y, row.Bounds.Width, row.Bounds.Height);
 			}			
 		}
 
 		internal void ResetHeaderTimeLineLeft()
 		{
-			Rectangle r = new Rectangle(0, 0, _HeaderTimeLine.Bounds.Width, _HeaderTimeLine.Bounds.Height);
-			this._HeaderTimeLine.Bounds = r;
+			this._HeaderTimeLine.Bounds = new Rectangle(0, 0, _HeaderTimeLine.Bounds.Width, _HeaderTimeLine.Bounds.Height);
 		}
 
 		internal void CalculateScrollUnits()
