@@ -31,7 +31,7 @@ namespace Scheduling
 		Minutes15,
 
 		/// <summary>
-		/// Presumably 144, 240 and 288 columns per day.
+		/// 144 columns for each day; Minutes6 and Minutes5 give 240 and 288
 		/// </summary>
 		Minutes10,
 		Minutes6,

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Scheduling.Tests
 {
-	/// <summary>Job 8: ScheduleBoxDesigner on a design surface, RowConverter and the toolbox bitmap.</summary>
+	/// <summary>ScheduleBoxDesigner on a design surface, RowConverter and the toolbox bitmap.</summary>
 	public class DesignerTests : IDisposable
 	{
 		DesignSurface surface = new DesignSurface();

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Scheduling.Tests
 {
-	/// <summary>Jobs 4 and 5: cell selection and the events of the bars.</summary>
+	/// <summary>Cell selection and the events of the bars.</summary>
 	public class MouseTests : HostedTests
 	{
 		SelectionEventArgs selection;

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Scheduling.Tests
 {
-	/// <summary>Job 2: rows, their side buttons and the splitter.</summary>
+	/// <summary>Rows, their side buttons and the splitter.</summary>
 	public class RowTests : HostedTests
 	{
 		[Fact]

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Scheduling.Tests
 {
-	/// <summary>Jobs 6 and 7: the scrollbars and the splitter.</summary>
+	/// <summary>The scrollbars and the splitter.</summary>
 	public class ScrollTests : HostedTests
 	{
 		[Fact]

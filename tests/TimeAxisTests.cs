@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Scheduling.Tests
 {
-	/// <summary>Job 1: the time axis.</summary>
+	/// <summary>The time axis.</summary>
 	public class TimeAxisTests : HostedTests
 	{
 		static bool Has(Bitmap bitmap, int left, int top, Predicate<Color> match)

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Scheduling.Tests
 {
-	/// <summary>Job 3: time bars on the rows.</summary>
+	/// <summary>Time bars on the rows.</summary>
 	public class TimeLineTests : HostedTests
 	{
 		[Fact]
