@@ -577,7 +577,7 @@ namespace Scheduling
 					Brush topSelection = new SolidBrush(parent._TopSelectionColor);
 					// Converts pixel positions to cell indexes relative to the first column.
 					// Integer division truncates, so any point inside a cell maps to that cell.
-					// For example, with RowsLeftStart 100, header X 0 and CelWidth 20, a press at
+					// For example, with RowsLeftStart 100, header X 0 and CellWidth 20, a press at
 					// x = 165 gives (165 - 100) / 20 = 3.
 					int cellDownLocX = (parent._MouseDownLocX - parent._RowsLeftStart - parent._HeaderTimeLine.Bounds.X) / parent._CellWidth;
 					int cellLocX = (parent._MouseLocX - parent._RowsLeftStart - parent._HeaderTimeLine.Bounds.X) / parent._CellWidth;
